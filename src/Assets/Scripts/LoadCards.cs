@@ -1,0 +1,8 @@
+using UnityEngine;
+public class LoadCards : MonoBehaviour
+{
+    private void Awake()
+    {
+        ItemsController.LoadItems();
+    }
+}
