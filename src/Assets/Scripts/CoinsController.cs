@@ -26,7 +26,7 @@ public class CoinsController : MonoBehaviour
     public void UseCoins(int coin)
     {
         int savedCoins = PlayerPrefsData.GetCoins();
-        savedCoins += coin;
+        savedCoins -= coin;
         PlayerPrefsData.SaveCoins(savedCoins);
         _coinsText.text = PlayerPrefsData.GetCoins().ToString();
     }
