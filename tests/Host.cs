@@ -11,7 +11,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test is a fresh launch: every static field of the engine stand-in and of the scripts goes back to
-// the value it had at the first launch (an empty collection where it held one), and the log is captured.
+// the value it had at the first launch (a new empty collection where it held one), and the log is captured.
 public abstract class Host
 {
     private static readonly Dictionary<FieldInfo, object> Starts = new[] { typeof(Player), typeof(ScoreManager) }
@@ -26,7 +26,7 @@ public abstract class Host
     protected Host()
     {
         foreach (var (field, start) in Starts)
-            field.SetValue(null, start is ICollection ? Activator.CreateInstance(start.GetType()) : start);
+            field.SetValue(null, start is IEnumerable and not string ? Activator.CreateInstance(start.GetType()) : start);
         Console.SetOut(Log);
     }
 

@@ -49,7 +49,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => _values[key] = value;
         public static void SetFloat(string key, float value) => _values[key] = value;
         public static void SetString(string key, string value) => _values[key] = value;
-        public static void DeleteAll() => _values.Clear();
     }
 
     public static class JsonUtility
