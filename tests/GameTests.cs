@@ -159,7 +159,7 @@ public class GameTests : Host
         Assert.True(Shown("OpenBoxCanvas"));
         Assert.Equal(Box.caja_verde, scene.Box.boxSelected);
         GameScene.Run(0.1f);
-        Assert.Matches("^09:59:5[89]$", GameObject.Find("PeriodicText").GetComponent<Text>().text);
+        Assert.Matches("^09:59:5[89]$", Text("PeriodicText"));
     }
 
     [Fact]

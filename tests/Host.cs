@@ -44,4 +44,6 @@ public abstract class Host
     protected static bool Shown(string name) => GameObject.Find(name) != null;
 
     protected static Image Image(string name) => GameObject.Find(name).GetComponent<Image>();
+
+    protected static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
 }

@@ -112,7 +112,7 @@ public class SceneTests : Host
         var loader = Loader("MenuScene");
         loader.LoadStoreScene();
         GameScene.Run(0.1f);
-        Assert.Equal("90%", GameObject.Find("LoadText").GetComponent<Text>().text);
+        Assert.Equal("90%", Text("LoadText"));
         Assert.Equal("GameScene", Active);
         GameScene.Run(0.5f);
         Assert.Equal("StoreScene", Active);
@@ -155,7 +155,7 @@ public class SceneTests : Host
         Loader("GameScene").LoadGameScene();
         GameScene.Run(5f);
         Assert.Equal("SplashScene", Active);
-        Assert.EndsWith("If it takes too long maybe you don't have Internet.", GameObject.Find("LoadText").GetComponent<Text>().text);
+        Assert.EndsWith("If it takes too long maybe you don't have Internet.", Text("LoadText"));
         GameScene.Run(1.5f);
         Assert.Equal("GameScene", Active);
     }

@@ -34,8 +34,6 @@ public class StoreTests : Host
 
     private static bool Marked(string name) => Image(name + " mark").enabled;
 
-    private static string Text(string name) => GameObject.Find(name).GetComponent<Text>().text;
-
     private BuyItem Shop()
     {
         Live<LoadCards>("LoadCards");
