@@ -109,6 +109,7 @@ public class GameTests : Host
     [Fact]
     public void TenPointsOpenTheDueDailyBoxAndStartItsCountdown()
     {
+        PlayerPrefsData.SaveDailyBoxType(Box.caja_verde);
         var scene = Scene();
         for (int i = 0; i < 10; i++) scene.Daily.AddScore();
         GameScene.Run(0.1f);
@@ -116,7 +117,7 @@ public class GameTests : Host
 
         scene.Daily.OpenDailyBox();
         Assert.True(Shown("OpenBoxCanvas"));
-        Assert.Equal(Box.caja_diaria, scene.Box.boxSelected);
+        Assert.Equal(Box.caja_verde, scene.Box.boxSelected);
         Assert.NotEqual(-1, PlayerPrefs.GetInt("dailyType", -1));
         GameScene.Run(0.1f);
         Assert.Matches("^09:59:5[89]$", scene.DailyText.text);
@@ -214,7 +215,7 @@ public class GameTests : Host
             (Box.caja_verde, 6, new[] { weird, omg, legend }),
             (Box.caja_azul, 10, new[] { omg, legend, luxury }),
             (Box.caja_negra, 10, new[] { classic, legend, luxury }),
-            (Box.caja_purple, 30, new[] { weird, legend, luxury, omg }),
+            (Box.caja_purple, 30, new[] { legend, luxury, omg }),
         };
         var scene = Scene();
         foreach (var (box, fewest, rarities) in boxes)

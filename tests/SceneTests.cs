@@ -43,7 +43,11 @@ public class SceneTests : Host
         SlotMachine.chances = 1;
         slot.StartRotating();
         Assert.Equal(0, SlotMachine.chances);
-        GameScene.Run(4f);
+        GameScene.Run(1.2f);
+        float angle = GameObject.Find("Reel0").transform.rotation.eulerAngles.x;
+        Player.Frame(0.05f);
+        Assert.Equal(250f, (angle - GameObject.Find("Reel0").transform.rotation.eulerAngles.x + 360) % 360, 1);
+        GameScene.Run(3f);
         Assert.True(Shown("PrizeClick"));
         Assert.All(new[] { "Reel0", "Reel1", "Reel2" }, reel => Assert.Equal(200f, GameObject.Find(reel).transform.rotation.eulerAngles.x));
 
@@ -229,7 +233,7 @@ public class SceneTests : Host
     }
 
     [Fact]
-    public void MovingItemsWrapOrRestartAtTheirBounds()
+    public void MovingItemsKeepTheirSpeedAndWrapOrRestartAtTheirBounds()
     {
         var wraps = Live<MoveItem>("Wraps", "movingVertical", true, "movingUp", true, "minSpeed", 10f, "maxSpeed", 10f, "maxY", 1.1f, "minY", -1.1f);
         var restarts = Live<MoveItem>("Restarts", "movingHorizontal", true, "restartPos", true, "minSpeed", 10f, "maxSpeed", 10f, "maxX", 1.2f, "minX", -1.2f);
@@ -239,5 +243,9 @@ public class SceneTests : Host
         Assert.Equal(-0.7f, restarts.transform.position.x, 3);
         for (int frame = 0; frame < 3; frame++) Player.Frame();
         Assert.Equal(0.5f, restarts.transform.position.x);
+
+        var drifts = Live<MoveItem>("Drifts", "movingHorizontal", true, "movingRight", true, "minSpeed", 1f, "maxSpeed", 1f);
+        for (int frame = 0; frame < 5; frame++) Player.Frame(0.1f);
+        Assert.Equal(0.5f, drifts.transform.position.x, 3);
     }
 }

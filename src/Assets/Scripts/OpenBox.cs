@@ -204,7 +204,7 @@ public class OpenBox : MonoBehaviour
 
         classicOdds = 0;
         crazyOdds = 0;
-        weirdOdds = 20;
+        weirdOdds = 0;
         omgOdds = 35;
         legendOdds = 45;
         luxuryOdds = 20;

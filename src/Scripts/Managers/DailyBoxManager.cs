@@ -81,7 +81,7 @@ public class DailyBoxManager : MonoBehaviour
         PlayerPrefsData.SaveDailyBoxScore(0);
         _currentScore = 0;
 
-        openLoader.LoadCanvas(LoadOpenBoxCanvas.boxes.caja_diaria);
+        openLoader.LoadCanvas(openingBox);
 
         SetNewBox();
     }

@@ -66,20 +66,20 @@ public class MoveItem : MonoBehaviour
             if (movingHorizontal && !movingVertical)
             {
                 transform.Translate(
-                    movingRight ? 1 * Time.fixedDeltaTime * speed : -1 * Time.fixedDeltaTime * speed,
+                    movingRight ? 1 * Time.deltaTime * speed : -1 * Time.deltaTime * speed,
                     0, 0, Space.World);
             }
             else if (movingVertical && !movingHorizontal)
             {
                 transform.Translate(
                     0,
-                    movingUp ? 1 * Time.fixedDeltaTime * speed : -1 * Time.fixedDeltaTime * speed, 0, Space.World);
+                    movingUp ? 1 * Time.deltaTime * speed : -1 * Time.deltaTime * speed, 0, Space.World);
             }
             else if (movingVertical && movingHorizontal)
             {
                 transform.Translate(
-                    movingRight ? 1 * Time.fixedDeltaTime * speed : -1 * Time.fixedDeltaTime * speed,
-                    movingUp ? 1 * Time.fixedDeltaTime * speed : -1 * Time.fixedDeltaTime * speed, 0, Space.World);
+                    movingRight ? 1 * Time.deltaTime * speed : -1 * Time.deltaTime * speed,
+                    movingUp ? 1 * Time.deltaTime * speed : -1 * Time.deltaTime * speed, 0, Space.World);
             }
 
             if ((transform.position.x > maxX || transform.position.x < minX) && movingHorizontal ||

@@ -76,9 +76,9 @@ public class SlotMachine : MonoBehaviour {
     }
 
     private void Update() {
-        reels[0].transform.Rotate(Vector3.left, speedRots[0] * Time.fixedDeltaTime);
-        reels[1].transform.Rotate(Vector3.left, speedRots[1] * Time.fixedDeltaTime);
-        reels[2].transform.Rotate(Vector3.left, speedRots[2] * Time.fixedDeltaTime);
+        reels[0].transform.Rotate(Vector3.left, speedRots[0] * Time.deltaTime);
+        reels[1].transform.Rotate(Vector3.left, speedRots[1] * Time.deltaTime);
+        reels[2].transform.Rotate(Vector3.left, speedRots[2] * Time.deltaTime);
 
         counterText.text = chances + "";
         if (oneMorebutton.activeSelf && !LeanTween.isTweening(oneMorebutton))
