@@ -124,46 +124,46 @@ public class SlotMachine : MonoBehaviour {
             //1
             if (reward1 >= 0 && reward1 <= 7) {
                 if (ItemsController.GetCards(reward1) < 1) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//2
             else if (reward1 >= 8 && reward1 <= 17 && reward1 != 15 ||
                 reward1 >= 29 && reward1 <= 38) {
                 if (ItemsController.GetCards(reward1) < 2) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//3
             else if (reward1 >= 18 && reward1 <= 28 ||
                 reward1 >= 39 && reward1 <= 59) {
                 if (ItemsController.GetCards(reward1) < 3) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//4
             else if (reward1 >= 60 && reward1 <= 69 ||
                 reward1 >= 85 && reward1 <= 104) {
                 if (ItemsController.GetCards(reward1) < 4) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//5
             else if (reward1 >= 70 && reward1 <= 82) {
                 if (ItemsController.GetCards(reward1) < 5) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//8
             else if (reward1 == 83) {
                 if (ItemsController.GetCards(reward1) < 8) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }//10
             else if (reward1 == 84) {
                 if (ItemsController.GetCards(reward1) < 10) {
-                    rewardSprites[7] = bottlesSprites[reward1];
+                    rewardSprites[botella1id] = bottlesSprites[reward1];
                     rewardFound = true;
                 }
             }
@@ -179,46 +179,46 @@ public class SlotMachine : MonoBehaviour {
             //1
             if (reward2 >= 0 && reward2 <= 7) {
                 if (ItemsController.GetCards(reward2) < 1) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//2
             else if (reward2 >= 8 && reward2 <= 17 && reward2 != 15 ||
                 reward2 >= 29 && reward2 <= 38) {
                 if (ItemsController.GetCards(reward2) < 2) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//3
             else if (reward2 >= 18 && reward2 <= 28 ||
                 reward2 >= 39 && reward2 <= 59) {
                 if (ItemsController.GetCards(reward2) < 3) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//4
             else if (reward2 >= 60 && reward2 <= 69 ||
                 reward2 >= 85 && reward2 <= 104) {
                 if (ItemsController.GetCards(reward2) < 4) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//5
             else if (reward2 >= 70 && reward2 <= 82) {
                 if (ItemsController.GetCards(reward2) < 5) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//8
             else if (reward2 == 83) {
                 if (ItemsController.GetCards(reward2) < 8) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }//10
             else if (reward2 == 84) {
                 if (ItemsController.GetCards(reward2) < 10) {
-                    rewardSprites[8] = bottlesSprites[reward2];
+                    rewardSprites[botella2id] = bottlesSprites[reward2];
                     reward2Found = true;
                 }
             }
@@ -226,15 +226,15 @@ public class SlotMachine : MonoBehaviour {
 
         foreach (var rend in bottles1) {
             if (rewardFound)
-                rend.sprite = rewardSprites[7];
+                rend.sprite = rewardSprites[botella1id];
             else
-                rend.sprite = rewardSprites[1];
+                rend.sprite = rewardSprites[coin2id];
         }
         foreach (var rend in bottles2) {
             if (reward2Found)
-                rend.sprite = rewardSprites[8];
+                rend.sprite = rewardSprites[botella2id];
             else
-                rend.sprite = rewardSprites[1];
+                rend.sprite = rewardSprites[coin2id];
         }
     }
     System.Collections.IEnumerator StartRotationsCoroutine() {
@@ -291,55 +291,55 @@ public class SlotMachine : MonoBehaviour {
                 firstRotation = loadedRotation;
                 seconRotation = loadedRotation;
                 thirdRotation = loadedRotation;
-                prize = 0;
+                prize = coin1id;
                 prizeType = 0;
             } else if (prize > 23 && prize < 36) { //set
                 firstRotation = setRotation;
                 seconRotation = setRotation;
                 thirdRotation = setRotation;
-                prize = 1;
+                prize = coin2id;
                 prizeType = 0;
             } else if (prize > 35 && prize < 42) { //request
                 firstRotation = requestRotation;
                 seconRotation = requestRotation;
                 thirdRotation = requestRotation;
-                prize = 2;
+                prize = coin3id;
                 prizeType = 0;
             } else if (prize > 41 && prize < 66) { //yellow
                 firstRotation = yellowRotation;
                 seconRotation = yellowRotation;
                 thirdRotation = yellowRotation;
-                prize = 3;
+                prize = caja1id;
                 prizeType = 1;
             } else if (prize > 65 && prize < 76) { //red
                 firstRotation = redRotation;
                 seconRotation = redRotation;
                 thirdRotation = redRotation;
-                prize = 4;
+                prize = caja2id;
                 prizeType = 1;
             } else if (prize > 75 && prize < 82) { //green
                 firstRotation = greenRotation;
                 seconRotation = greenRotation;
                 thirdRotation = greenRotation;
-                prize = 5;
+                prize = caja3id;
                 prizeType = 1;
             } else if (prize > 81 && prize < 84) { //blue
                 firstRotation = blueRotation;
                 seconRotation = blueRotation;
                 thirdRotation = blueRotation;
-                prize = 6;
+                prize = caja4id;
                 prizeType = 1;
             } else if (prize > 83 && prize < 92) {
                 firstRotation = bottle1Rotation;
                 seconRotation = bottle1Rotation;
                 thirdRotation = bottle1Rotation;
-                prize = 7;// a
+                prize = botella1id;// a
                 prizeType = 0;
             } else if (prize > 91) {
                 firstRotation = bottle2Rotation;
                 seconRotation = bottle2Rotation;
                 thirdRotation = bottle2Rotation;
-                prize = 8;// b
+                prize = botella2id;// b
                 prizeType = 0;
             }
         }
