@@ -269,8 +269,7 @@ public class OpenBox : MonoBehaviour
 
     private int FindReward(int qty, int minId)
     {
-        int random = 0;
-        random = UnityEngine.Random.Range(1, qty + 1);
+        int random = UnityEngine.Random.Range(1, qty + 1);
         ItemsController.AddCards(random - 1 + minId, 1);
         return random;
     }

@@ -31,8 +31,7 @@ public class DailyBoxManager : MonoBehaviour
         }
         else
         {
-            long temp = Convert.ToInt64(PlayerPrefsData.GetDailyBoxOpenTime());
-            previousTime = DateTime.FromBinary(temp);
+            previousTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefsData.GetDailyBoxOpenTime()));
         }
 
         LoadOpeningBox();
@@ -72,11 +71,9 @@ public class DailyBoxManager : MonoBehaviour
         _scoreText.gameObject.SetActive(true);
         openImage.gameObject.SetActive(false);
 
-        string temp = DateTime.Now.ToBinary().ToString(CultureInfo.InvariantCulture);
-        PlayerPrefsData.SaveDailyBoxOpenTime(temp);
+        PlayerPrefsData.SaveDailyBoxOpenTime(DateTime.Now.ToBinary().ToString(CultureInfo.InvariantCulture));
 
-        long temp2 = Convert.ToInt64(PlayerPrefsData.GetDailyBoxOpenTime());
-        previousTime = DateTime.FromBinary(temp2);
+        previousTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefsData.GetDailyBoxOpenTime()));
 
         PlayerPrefsData.SaveDailyBoxScore(0);
         _currentScore = 0;
@@ -104,7 +101,7 @@ public class DailyBoxManager : MonoBehaviour
     private void SetBoxAvailable()
     {
         _bIsAvailable = true;
-        fillImage.fillAmount = (float)_currentScore/(float)_necessaryScore;
+        fillImage.fillAmount = (float)_currentScore/_necessaryScore;
     }
 
     private void SetBoxOpenable()
@@ -123,7 +120,7 @@ public class DailyBoxManager : MonoBehaviour
         PlayerPrefsData.SaveDailyBoxScore(_currentScore);
 
         _scoreText.text = _currentScore + "/" + _necessaryScore;
-        fillImage.fillAmount = (float)_currentScore / (float)_necessaryScore;
+        fillImage.fillAmount = (float)_currentScore / _necessaryScore;
 
         if(_currentScore>= _necessaryScore)
         {

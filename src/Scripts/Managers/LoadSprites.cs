@@ -11,9 +11,9 @@ public class LoadSprites : MonoBehaviour
     {
         PlayerPrefsData.BottleData data = PlayerPrefsData.GetBottleData();
 
-        string path1 = data.Name == string.Empty ? "agua" : data.Name;
+        string path = data.Name == string.Empty ? "agua" : data.Name;
 
-        Sprite sprite = Resources.Load<Sprite>("botellas/" + path1);
+        Sprite sprite = Resources.Load<Sprite>("botellas/" + path);
 
         _bottleSprite.sprite = sprite;
     }

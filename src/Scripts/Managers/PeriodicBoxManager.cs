@@ -26,8 +26,7 @@ public class PeriodicBoxManager : MonoBehaviour
         }
         else
         {
-            long temp = Convert.ToInt64(PlayerPrefsData.GetPeriodicBoxOpenTime());
-            previousTime = DateTime.FromBinary(temp);
+            previousTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefsData.GetPeriodicBoxOpenTime()));
         }
 
         LoadOpeningBox();
@@ -58,11 +57,9 @@ public class PeriodicBoxManager : MonoBehaviour
         timeText.gameObject.SetActive(true);
         openImage.gameObject.SetActive(false);
 
-        string temp = DateTime.Now.ToBinary().ToString(CultureInfo.InvariantCulture);
-        PlayerPrefsData.SavePeriodicBoxOpenTime(temp);
+        PlayerPrefsData.SavePeriodicBoxOpenTime(DateTime.Now.ToBinary().ToString(CultureInfo.InvariantCulture));
 
-        long temp2 = Convert.ToInt64(PlayerPrefsData.GetPeriodicBoxOpenTime());
-        previousTime = DateTime.FromBinary(temp2);
+        previousTime = DateTime.FromBinary(Convert.ToInt64(PlayerPrefsData.GetPeriodicBoxOpenTime()));
 
         openLoader.LoadCanvas(openingBox);
 
